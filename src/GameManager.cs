@@ -40,6 +40,10 @@ public class GameManager : MonoBehaviour {
 	}
 
 	public void Update () {
+		// After the last button the text keeps its final time and "!!".
+		if (currentObstacle >= buttons.Length) {
+			return;
+		}
 		//timer
 		if (timerRunning) {
 			gameTimer += Time.deltaTime;

@@ -30,7 +30,6 @@ namespace UnityEngine {
 
 		/// <summary>One frame of 0.02 s.</summary>
 		public static void Step() {
-			Time.deltaTime = 0.02f;
 			MonoBehaviour[] behaviours = Object.FindObjectsOfType<MonoBehaviour>().Where(b => b.enabled).ToArray();
 			foreach (MonoBehaviour b in behaviours.Where(b => !b.awoken)) {
 				b.awoken = true;
@@ -41,14 +40,14 @@ namespace UnityEngine {
 				Call(b, "Start", null);
 			}
 			foreach (MonoBehaviour b in behaviours) SendMessage(b, "FixedUpdate");
-			Physics2D.Simulate(Time.deltaTime);
+			Physics2D.Simulate();
 			foreach (MonoBehaviour b in behaviours) SendMessage(b, "Update");
 			foreach (Routine r in routines.ToArray().Where(r => Time.time >= r.resumeTime - 0.001f)) Resume(r);
 			foreach (GameObject g in destroyed) Remove(g);
 			destroyed.Clear();
 			routines.RemoveAll(r => !objects.Contains(r.owner.gameObject));
 			frames++;
-			Time.time = frames * 0.02f;
+			Time.time = frames * Time.deltaTime;
 		}
 
 		internal static void StartCoroutine(MonoBehaviour owner, IEnumerator body) {

@@ -91,11 +91,11 @@ namespace UnityEngine {
 		/// Gravity and velocity move each body, which is pushed out of solid boxes along the shallower axis;
 		/// then the contact messages go out.
 		/// </summary>
-		internal static void Simulate(float deltaTime) {
+		internal static void Simulate() {
 			Collider2D[] colliders = Colliders();
 			foreach (Rigidbody2D body in Object.FindObjectsOfType<Rigidbody2D>().Where(b => !b.isKinematic)) {
-				body.velocity += gravity * deltaTime;
-				body.transform.position += (Vector3)(body.velocity * deltaTime);
+				body.velocity += gravity * Time.deltaTime;
+				body.transform.position += (Vector3)(body.velocity * Time.deltaTime);
 				Collider2D own = body.collider2D;
 				if (own == null || !own.enabled || own.isTrigger) continue;
 				foreach (Collider2D other in colliders.Where(c => c != own && !c.isTrigger)) {

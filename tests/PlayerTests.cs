@@ -39,6 +39,17 @@ public class PlayerTests {
 	}
 
 	[Fact]
+	public void JumpPressedJustBeforeLandingIsKept() {
+		Player player = Level.Build();
+		Level.Play(0f, 0f, 0.1f);
+		// Dropped from 0.5 above the ground, up is pressed 0.12 s into the fall, before the touch.
+		player.transform.position = new Vector3(0f, 1f, 0f);
+		Level.Play(0f, 0f, 0.12f);
+		Level.Play(0f, 1f, 0.6f);
+		Assert.True(player.transform.position.y > 3f);
+	}
+
+	[Fact]
 	public void WallJumpGoesUpAndAwayFromTheWall() {
 		Player player = Level.Build();
 		// In the air against the left wall, whose face is at x = -8.

@@ -48,7 +48,7 @@ public class HazardTests {
 		}
 		Assert.Equal(240f, min, 0);
 		Assert.Equal(300f, max, 0);
-		// Turning on, half a turn about the pivot 0.2 behind (30, 10) takes the turret to (30, 10.4).
+		// Without limits it turns on and on: half a turn about the pivot 0.2 behind (30, 10) takes the turret to (30, 10.4).
 		turret.limitAngle = false;
 		turret.rotateSpeed = 90f;
 		turret.transform.localEulerAngles = new Vector3(0f, 0f, 270f);

@@ -8,7 +8,7 @@ namespace UnityEngine {
 		public float x, y;
 		public Vector2(float x, float y) { this.x = x; this.y = y; }
 		public static Vector2 zero => new Vector2(0f, 0f);
-		public float magnitude => (float)Math.Sqrt(x * x + y * y);
+		float magnitude => (float)Math.Sqrt(x * x + y * y);
 		public void Normalize() { float m = magnitude; this = m > 1e-5f ? this / m : zero; }
 		public static Vector2 MoveTowards(Vector2 current, Vector2 target, float maxDistanceDelta) {
 			Vector2 d = target - current;

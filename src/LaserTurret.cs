@@ -83,7 +83,7 @@ public class LaserTurret : MonoBehaviour {
 			} else {
 				laser.localScale = new Vector3(1000f, height, 1f);
 				laser.localPosition = new Vector3(500f, 0f, 0f);
-				fizzle.localPosition = new Vector3(1000f * hit.fraction, 0f, 0f);
+				fizzle.localPosition = new Vector3(1000f, 0f, 0f);
 				fizzle.localScale = new Vector3(height, height, 1f);
 			}
 			Player p = hit.collider != null ? hit.collider.GetComponent<Player>() : null;

@@ -31,7 +31,7 @@ public class LaserTurret : MonoBehaviour {
 		fizzle = transform.Find("fizzle");
 		laser.localScale = new Vector3(0f, 1f, 1f);
 		// The ray stops at walls or the player, so a wall shields the player.
-		laserLayer = LayerMask.GetMask(new string[2]{"Walls", "Player"});
+		laserLayer = LayerMask.GetMask("Walls", "Player");
 	}
 
 	// Update is called once per frame

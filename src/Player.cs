@@ -50,7 +50,7 @@ public class Player : MonoBehaviour {
 	static Vector2 wallJumpBoost = new Vector2(0f, 1.05f);
 	
 	void Start() {
-		wallLayer = LayerMask.GetMask(new string[1]{"Walls"});
+		wallLayer = LayerMask.GetMask("Walls");
 	}
 
 	void FixedUpdate() {

@@ -28,10 +28,9 @@ public class GameManager : MonoBehaviour {
 		mFilter.mesh = MeshFactory.CreatePlane(bgWidth, bgHeight, cellSize);
 		mRenderer.material = backgroundMaterial;
 		bgObject.transform.position = new Vector3(-10f, 0f, 10f);
-		var buttonArray = FindObjectsOfType<Button>();
 		// Every button starts grey; only buttons[0] is lit and made the goal below.
-		foreach (Button t in buttonArray) {
-			SpriteRenderer sRenderer = t.transform.Find("trigger").GetComponent<SpriteRenderer>();
+		foreach (Button button in FindObjectsOfType<Button>()) {
+			SpriteRenderer sRenderer = button.transform.Find("trigger").GetComponent<SpriteRenderer>();
 			sRenderer.color = new Color(0.5f, 0.5f, 0.5f);
 		}
 		SpriteRenderer sRender = buttons[0].transform.Find("trigger").GetComponent<SpriteRenderer>();
@@ -52,7 +51,7 @@ public class GameManager : MonoBehaviour {
 		int seconds = Mathf.RoundToInt(gameTimer);
 		int mins = seconds / 60;
 		seconds = seconds % 60;
-		gameTimerText.text = (mins >= 10 ? string.Empty + mins : "0" + mins) + (seconds >= 10 ? ":" + seconds : ":0" + seconds);
+		gameTimerText.text = (mins >= 10 ? "" + mins : "0" + mins) + (seconds >= 10 ? ":" + seconds : ":0" + seconds);
 	}
 
 	public void NextObstacle () {

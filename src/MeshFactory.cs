@@ -28,10 +28,10 @@ public static class MeshFactory {
 		int vertexCount = (gridWidth + 1) * (gridHeight + 1);
 		// Six indices per cell, two triangles; a zero grid size would divide by zero in
 		// GridCorner.
-		int faceCount = gridWidth * gridHeight * 6;
+		int indexCount = gridWidth * gridHeight * 6;
 		Vector3[] vertices = new Vector3[vertexCount];
 		Vector2[] uv = new Vector2[vertexCount];
-		int[] triangles = new int[faceCount];
+		int[] triangles = new int[indexCount];
 		Vector3[] normals = new Vector3[vertexCount];
 		Color[] colors = new Color[vertexCount];
 		int index = 0;
